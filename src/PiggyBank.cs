@@ -12,7 +12,7 @@ public class PiggyBank : MonoSingleton<PiggyBank>
     private void Start()
     {
         animator = GetComponent<Animator>();
-
+        BankCurrency = SaveLoad.LoadCoins();
     }
 
     public void Deposit()
