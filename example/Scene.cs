@@ -14,6 +14,10 @@ public class Scene
     public BallLauncher launcher;
     public Block block;
     public Animator hype;
+    public AudioSource[] sounds;
+    public GameObject speedUpButton;
+    public Sprite[] speedUpSprites = { new Sprite(), new Sprite(), new Sprite() };
+    public Text bankText;
     public SpeedUpController speedUp;
     public PiggyBank piggyBank;
 
@@ -26,15 +30,17 @@ public class Scene
 
         ballPrefab = Sprite("Ball");
         Add<Rigidbody2D>(ballPrefab);
+        Add<BoxCollider2D>(ballPrefab);
         Add<Ball>(ballPrefab);
         Add<GravityOverTime>(ballPrefab);
         GameObject ballWrapper = Make("BallWrapper", "BallWrapper");
         Transform levelStartPoint = Make("LevelStartPoint").transform;
         levelStartPoint.position = new Vector3(0, -8, 0);
 
-        GameObject speedUpButton = Make("SpeedUpButton");
+        // the button starts hidden
+        speedUpButton = Prefab("SpeedUpButton");
         Add<Image>(speedUpButton);
-        speedUp = Add<SpeedUpController>(Make("SpeedUpController"), "speedUpButton", speedUpButton, "speedUpSprites", new[] { new Sprite(), new Sprite(), new Sprite() }, "stickySpeedToggle", Add<Toggle>(Make("StickySpeedToggle")));
+        speedUp = Add<SpeedUpController>(Make("SpeedUpController"), "speedUpButton", speedUpButton, "speedUpSprites", speedUpSprites, "stickySpeedToggle", Add<Toggle>(Make("StickySpeedToggle")));
         Add<GameController>(Make("GameController"), "ballPrefab", ballPrefab, "ballWrapper", ballWrapper, "levelStartPoint", levelStartPoint, "ballSpeed", 20f, "speedUpController", speedUp);
 
         GameObject deadZoneObject = Make("DeadZone", "DeadZone");
@@ -54,10 +60,11 @@ public class Scene
         hype = Add<Animator>(Make("Hype"));
         Add<BlockController>(Make("BlockController"), "blockParticles", Prefab("BlockParticles"), "hypeAnimator", hype);
         GameObject audio = Make("AudioManager");
-        Add<AudioManager>(audio, "sounds", new[] { Sound(audio, "Block"), Sound(audio, "Clone") });
+        sounds = new[] { Sound(audio, "Block"), Sound(audio, "Clone") };
+        Add<AudioManager>(audio, "sounds", sounds);
         GameObject piggyBankObject = Make("PiggyBank");
         Add<Animator>(piggyBankObject);
-        piggyBank = Add<PiggyBank>(piggyBankObject, "bankText", Add<Text>(Make("BankText")));
+        piggyBank = Add<PiggyBank>(piggyBankObject, "bankText", bankText = Add<Text>(Make("BankText")));
         Load();
 
         Object.Instantiate(ballPrefab, levelStartPoint.position, Quaternion.identity, ballWrapper.transform);
