@@ -8,7 +8,6 @@ using UnityEngine.UI;
 public class Scene
 {
     public GameObject ballPrefab;
-    public GameObject inputTarget;
     public Collider2D deadZone;
     public Transform guides;
     public BallLauncher launcher;
@@ -47,7 +46,7 @@ public class Scene
         deadZoneObject.transform.position = new Vector3(0, -11, 0);
         deadZone = Add<BoxCollider2D>(deadZoneObject, "size", new Vector2(20, 1));
         // the lower half of the screen
-        inputTarget = Make("InputTarget");
+        GameObject inputTarget = Make("InputTarget");
         inputTarget.transform.position = new Vector3(0, -5, 0);
         Add<BoxCollider2D>(inputTarget, "size", new Vector2(20, 10));
 
