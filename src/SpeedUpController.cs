@@ -109,6 +109,7 @@ public class SpeedUpController : MonoBehaviour
         Image sUpB = speedUpButton.GetComponent<Image>();
         sUpB.sprite = speedUpSprites[currSpeedUpSpriteIndex];
         speedUpButton.SetActive(false);
+        timerStarted = false;
     }
 
     public void StickySpeed(bool value)

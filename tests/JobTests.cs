@@ -250,11 +250,19 @@ public class JobTests
         scene.speedUp.StickySpeed(true);
         Engine.Reset();
         scene = new Scene();
+        Launch(onTarget, pulledDown);
+        Engine.Frame(11);
         scene.speedUp.IncreaseTimescale();
-        MonoSingleton<GameController>.Instance.NumLaunchBalls = 0;
+        Land(MonoSingleton<GameController>.Instance.Ballz[0]);
         Assert.Equal(1.5f, Time.timeScale);
+        Assert.True(scene.speedUpButton.activeSelf);
+        // a new game waits again from its first launch
         scene.speedUp.NewGameReset();
         Assert.Equal(1, Time.timeScale);
+        Assert.False(scene.speedUpButton.activeSelf);
+        Launch(onTarget, pulledDown);
+        Engine.Frame(1);
+        Assert.False(scene.speedUpButton.activeSelf);
     }
 
     [Fact]
