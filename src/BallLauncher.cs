@@ -63,13 +63,13 @@ public class BallLauncher : MonoBehaviour
             // only launch if none of the balls is moving
             if (floating || (!MonoSingleton<GameController>.Instance.BallLaunched && !MonoSingleton<GameController>.Instance.IsGameOver))
             {
-                PoolInput();
+                PollInput();
             }
         }
     }
 
 
-    void PoolInput()
+    void PollInput()
     {
         if (floating)
         {
@@ -79,8 +79,7 @@ public class BallLauncher : MonoBehaviour
             }
         }
 
-        Vector2 touchPosition = mobileInput.swipeDelta;
-        sd = touchPosition;
+        sd = mobileInput.swipeDelta;
 
         // flip x and y
         sd.Set(-sd.x, -sd.y, sd.z);
