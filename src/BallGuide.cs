@@ -45,7 +45,7 @@ public class BallGuide : MonoBehaviour
         Quaternion rotation = Quaternion.AngleAxis(angle, Vector3.forward);
 
         // limit length of guide
-        Vector3 normalizedSwipeDelta = Vector3.ClampMagnitude(sd, MAXIMUM_PULL);
+        Vector3 clampedSwipeDelta = Vector3.ClampMagnitude(sd, MAXIMUM_PULL);
 
         // show swipe guides
         for (int i = 0; i < numGuideBalls; i++)
@@ -55,12 +55,12 @@ public class BallGuide : MonoBehaviour
             float lerpValue = (float)(i + 1) / numGuideBalls;
             // With the full pull of 95 and 15 guides, the first guide sits about 0.63 units from
             // the start and the last 9.5 units.
-            Vector3 position = initialPos + (normalizedSwipeDelta * lerpValue) / 10;
+            Vector3 position = initialPos + (clampedSwipeDelta * lerpValue) / 10;
             GameObject guide = guides[i];
             guide.transform.position = position;
             guide.transform.rotation = rotation;
             // Guides grow with the pull: at the full 95 each guide is scaled to 0.95.
-            guide.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f) * (normalizedSwipeDelta.magnitude / 10);
+            guide.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f) * (clampedSwipeDelta.magnitude / 10);
             if (!showingGuides)
             {
                 // HideGuides resets showingGuides, so the next draw enables the renderers again.
