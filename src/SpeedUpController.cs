@@ -76,12 +76,11 @@ public class SpeedUpController : MonoBehaviour
             Time.timeScale = currTimescale = currTimescale * 1.5f;
             currSpeedUpSpriteIndex++;
         }
-        Image sUpB = speedUpButton.GetComponent<Image>();
-        sUpB.sprite = speedUpSprites[currSpeedUpSpriteIndex];
+        speedUpButton.GetComponent<Image>().sprite = speedUpSprites[currSpeedUpSpriteIndex];
 
     }
 
-    public void ResetTimescale(bool hideIt = true)
+    public void ResetTimescale(bool resetTimer = true)
     {
         // With sticky speed on, nothing resets, so the chosen speed carries into the next level.
         if (!stickySpeed)
@@ -89,13 +88,12 @@ public class SpeedUpController : MonoBehaviour
 
             Time.timeScale = currTimescale = 1f;
             currSpeedUpSpriteIndex = 0;
-            Image sUpB = speedUpButton.GetComponent<Image>();
-            sUpB.sprite = speedUpSprites[currSpeedUpSpriteIndex];
+            speedUpButton.GetComponent<Image>().sprite = speedUpSprites[currSpeedUpSpriteIndex];
             speedUpButton.SetActive(false);
 
             // Passing false keeps the timer running, so the button can reappear without a new
             // launch.
-            if (hideIt) { timerStarted = false; }
+            if (resetTimer) { timerStarted = false; }
         }
     }
 
@@ -106,8 +104,7 @@ public class SpeedUpController : MonoBehaviour
     {
         Time.timeScale = currTimescale = 1f;
         currSpeedUpSpriteIndex = 0;
-        Image sUpB = speedUpButton.GetComponent<Image>();
-        sUpB.sprite = speedUpSprites[currSpeedUpSpriteIndex];
+        speedUpButton.GetComponent<Image>().sprite = speedUpSprites[currSpeedUpSpriteIndex];
         speedUpButton.SetActive(false);
         timerStarted = false;
     }
