@@ -4,7 +4,7 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-public class JobTests
+public class GameplayTests
 {
     private static readonly Vector3 onTarget = new Vector3(540, 400, 0);
     private static readonly Vector3 pulledDown = new Vector3(540, 300, 0);
@@ -12,7 +12,7 @@ public class JobTests
     private Scene scene;
     private GameController game;
 
-    public JobTests()
+    public GameplayTests()
     {
         Engine.Reset();
         PlayerPrefs.DeleteAll();
